@@ -474,7 +474,7 @@ namespace SSkinSettings
                     this.Controls.Clear();
 
                     StringBuilder sb = new System.Text.StringBuilder();
-                    sb.Append(@"\Software\Prompt\SSkin\theme\");
+                    sb.Append(@"Software\Prompt\SSkin\theme\");
                     sb.Append(text[1]);
 
                     // The selected theme gets the checked radio and the inactive wastebasket, so
@@ -692,7 +692,7 @@ namespace SSkinSettings
                 for (count = ov.screenCount; count > 0; count--)
                 {
                     StringBuilder sb = new System.Text.StringBuilder();
-                    sb.Append(@"\Software\Prompt\SSkin\theme\");
+                    sb.Append(@"Software\Prompt\SSkin\theme\");
                     sb.Append(count);
 
                     // Walk the theme keys from the highest number down to 1, counting only entries
@@ -773,7 +773,7 @@ namespace SSkinSettings
                                     // The list is refreshed through lockscreenEvent after either
                                     // answer. This throws if nothing has subscribed, because the
                                     // event is invoked without a null check here.
-                                    iKey.SetValue("selectedIndex", ov.selectedIndex);
+                                    iKey.SetValue("SelectedIndex", ov.selectedIndex);
                                     lockscreenEvent(this, EventArgs.Empty);
                                     return;
                                 case DialogResult.No:
@@ -1045,7 +1045,7 @@ namespace SSkinSettings
         /// </summary>
         public bool lockscreenClickEvent(int[] itemIndexArray)
         {
-            String subKey = @"\Software\Prompt\SSkin\theme";
+            String subKey = @"Software\Prompt\SSkin\theme";
             RegistryKey rKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(subKey, true);
             int count = 0;
             if (rKey != null)
@@ -1094,7 +1094,7 @@ namespace SSkinSettings
             }
             if (iKey != null)
             {
-                iKey.SetValue("selectedIndex", ov.selectedIndex);
+                iKey.SetValue("SelectedIndex", ov.selectedIndex);
             }
         }
 

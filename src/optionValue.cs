@@ -6,11 +6,11 @@ namespace SSkinSettings
 	public class optionValue
 	{
 		//option save value
-		public string regKey = "\\Software\\Prompt\\SSkin";
+		public string regKey = "Software\\Prompt\\SSkin";
 		/// <summary>
 		/// Subkey under regKey, one level deeper.
 		/// </summary>
-		public string itemRegKey = "\\Software\\Prompt\\SSkin\\theme";
+		public string itemRegKey = "Software\\Prompt\\SSkin\\theme";
 		public int lockOnoff = 0;
 		public int lockBacklightBP = 0;
 		public int infoRSSI = 0;
