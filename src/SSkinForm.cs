@@ -22,7 +22,7 @@ namespace SSkinSettings
 			"STEXT/Date format", "DCombo", "STEXT/Time format", "TCombo" };
 		private static readonly string[] helpRows = {
 			"TEXT2/Select& Delete lock screen: choose the lock screen to use, or delete another one.",
-			"TEXT2/General Settings: switch lock screen items on or off and pick the date and time formats.",
+			"TEXT2/General Settings: lock screen switches, date and time formats.",
 			"TEXT2/About: the program's name and version.",
 			"TEXT2/Back stores your choices and returns to the main menu." };
 

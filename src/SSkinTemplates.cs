@@ -69,9 +69,8 @@ namespace SSkinSettings
         }
 
         /// <summary>
-        /// Loads stored options into ov, or creates the keys with defaults on first run. When the
-        /// keys are created, ov keeps its own initial values and does not take the defaults written
-        /// here.
+        /// Loads stored options into ov, creating the keys with defaults on first run; ov then
+        /// takes the defaults written here.
         /// </summary>
         public void initRegister()
         {
@@ -94,7 +93,6 @@ namespace SSkinSettings
                 rKey.SetValue("InfoUnlock", 0);
                 rKey.SetValue("workingDir", @"\Program Files\SSkin");
             }
-            else
             {
                 // Each value is unboxed straight to int or string. A missing value or a non-DWORD
                 // value throws, so a key that exists but is only partly filled stops

@@ -17,6 +17,8 @@ namespace Fluid.Controls
 		{
 			BackColor = Color.White;
 			DoubleBuffered = true;
+			// Taking the focus would scroll the form back to the list's top on every tap.
+			SetStyle(ControlStyles.Selectable, false);
 		}
 
 		public FluidTemplate ItemTemplate { get; set; }
