@@ -49,10 +49,9 @@ namespace Fluid.Controls
 			for (int row = 0; row < dataSource.Count; row++)
 			{
 				ItemTemplate.Update(row, dataSource[row]);
-				e.Graphics.ResetTransform();
-				e.Graphics.TranslateTransform(0, row * ItemHeight);
 				foreach (FluidControl control in ItemTemplate.Controls)
 					control.Paint(e.Graphics);
+				e.Graphics.TranslateTransform(0, ItemHeight);
 			}
 		}
 
