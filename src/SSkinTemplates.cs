@@ -417,10 +417,7 @@ namespace SSkinSettings
             // picks which controls the row shows, and text[1] is the label or theme number. A text
             // containing '/' is cut at the first one.
             if (value != null) {
-                string s = value.ToString();
-                string[] text;
-                char[] charSperator = new Char[] { '/' };
-                text = s.Split(charSperator);
+                string[] text = value.ToString().Split('/');
 
                 // Every branch clears the row's controls first and then adds only the ones for its
                 // tag, because the same template instance is reused for rows of every kind. An
@@ -1043,8 +1040,7 @@ namespace SSkinSettings
         /// </summary>
         public bool lockscreenClickEvent(int[] itemIndexArray)
         {
-            String subKey = @"Software\Prompt\SSkin\theme";
-            RegistryKey rKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(subKey, true);
+            RegistryKey rKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(ov.itemRegKey, true);
             int count = 0;
             if (rKey != null)
             {
